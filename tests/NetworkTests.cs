@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -33,6 +34,34 @@ namespace Tests
         {
             Assert.True(Info.isComputerAvaible("127.0.0.1"));
             Assert.False(Info.isComputerAvaible("nohost.invalid"));
+        }
+
+        [Fact]
+        public void GetMACAdress_ReadsNeighbourTable()
+        {
+            Ip("link add arptest0 type veth peer name arptest1");
+            try
+            {
+                Ip("addr add 198.51.100.1/24 dev arptest0");
+                Ip("link set arptest0 up");
+                Ip("link set arptest1 up");
+                Ip("neigh replace 198.51.100.2 lladdr 02:ab:cd:00:00:42 dev arptest0 nud permanent");
+                Assert.Equal("02:AB:CD:00:00:42", Info.GetMACAdress(IPAddress.Parse("198.51.100.2")));
+                Assert.Equal("00:00:00:00:00:00", Info.GetMACAdress(IPAddress.Parse("198.51.100.3")));
+            }
+            finally
+            {
+                Ip("link del arptest0");
+            }
+        }
+
+        private static void Ip(string args)
+        {
+            using (Process ip = Process.Start("ip", args))
+            {
+                ip.WaitForExit();
+                Assert.Equal(0, ip.ExitCode);
+            }
         }
 
         [Fact]
