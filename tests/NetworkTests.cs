@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using ConfigHandler;
 using NetworkHandler;
 using Xunit;
 
@@ -76,6 +77,31 @@ namespace Tests
             Assert.True(WOL.isMAC("00:1A:2b:3c:4d:5e"));
             Assert.False(WOL.isMAC(""));
             Assert.False(WOL.isMAC("zz:1a"));
+            Assert.False(WOL.isMAC("aa:bb:cc:dd:ee:ff:00"));
+            Assert.False(WOL.isMAC("x aa:bb:cc:dd:ee:ff"));
+        }
+    }
+
+    [Collection("config file")]
+    public class WOLTests
+    {
+        [Fact]
+        public void SendMagicPacket_SendsToWOLAddress_RefusesBadMAC()
+        {
+            new Config().SetValue("WOLAddress", "127.0.0.1");
+            using (UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 40000)))
+            {
+                listener.Client.ReceiveTimeout = 5000;
+                Assert.True(WOL.sendMagicPacket("01:23:45:67:89:AB"));
+                byte[] mac = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB };
+                byte[] expected = new byte[102];
+                for (int i = 0; i < expected.Length; i++)
+                    expected[i] = i < 6 ? (byte)0xFF : mac[i % 6];
+                IPEndPoint from = null;
+                Assert.Equal(expected, listener.Receive(ref from));
+            }
+            Assert.False(WOL.sendMagicPacket("aa:bb:cc:dd:ee:ff:00"));
+            Assert.False(WOL.sendMagicPacket(""));
         }
     }
 }

@@ -9,9 +9,8 @@ namespace NetworkHandler
     {
         public static bool isMAC(string mac)
         {
-            // Expects six colon-separated hex pairs; IsMatch also accepts the pattern inside a
-            // longer string.
-            string MACPattern = @"(([a-f]|[0-9]|[A-F]){2}\:){5}([a-f]|[0-9]|[A-F]){2}\b";
+            // Expects the whole string to be six colon-separated hex pairs.
+            string MACPattern = @"^(([a-f]|[0-9]|[A-F]){2}\:){5}([a-f]|[0-9]|[A-F]){2}$";
 
             return Regex.IsMatch(mac, MACPattern);
         }
@@ -36,8 +35,8 @@ namespace NetworkHandler
                 UdpClient UDPClient = new UdpClient();
                 try
                 {
-                    // Sent to the limited broadcast address on port 40000.
-                    UDPClient.Connect(IPAddress.Broadcast, 40000);
+                    // Sent on port 40000 to the WOLAddress setting, by default the limited broadcast address.
+                    UDPClient.Connect(IPAddress.Parse(new ConfigHandler.Config().GetValue("WOLAddress", IPAddress.Broadcast.ToString())), 40000);
                     UDPClient.Send(WOLPacket, WOLPacket.Length);
                     return true;
                 }
@@ -52,7 +51,7 @@ namespace NetworkHandler
         {
             string[] macAddress = MACAddress.Split(new char[] { ':' });
             byte[] MAC = new byte[6];
-            // Loops over every split part, so more than six parts overflow the 6-byte array.
+            // isMAC has checked that there are exactly six parts.
             for (int i = 0; i < macAddress.Length; i++)
             {
                 MAC[i] = byte.Parse(macAddress[i], System.Globalization.NumberStyles.HexNumber);
