@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Every test that saves the config file joins this collection, so none of them run at once.
+    // Every test that saves the config file or /etc/hosts joins this collection, so none of them
+    // runs alongside another test.
     [CollectionDefinition("config file", DisableParallelization = true)]
     public class ConfigFile { }
 

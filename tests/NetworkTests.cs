@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -48,7 +49,7 @@ namespace Tests
                 Ip("link set arptest1 up");
                 Ip("neigh replace 198.51.100.2 lladdr 02:ab:cd:00:00:42 dev arptest0 nud permanent");
                 Assert.Equal("02:AB:CD:00:00:42", Info.GetMACAdress(IPAddress.Parse("198.51.100.2")));
-                Assert.Equal("00:00:00:00:00:00", Info.GetMACAdress(IPAddress.Parse("198.51.100.3")));
+                Assert.Equal(string.Empty, Info.GetMACAdress(IPAddress.Parse("198.51.100.3")));
             }
             finally
             {
@@ -102,6 +103,31 @@ namespace Tests
             }
             Assert.False(WOL.sendMagicPacket("aa:bb:cc:dd:ee:ff:00"));
             Assert.False(WOL.sendMagicPacket(""));
+        }
+    }
+
+    [Collection("config file")]
+    public class HostsFileTests
+    {
+        [Fact]
+        public void HeartBeat_Send_ReachesNameWhoseFirstAddressIsIPv6()
+        {
+            string hosts = File.ReadAllText("/etc/hosts");
+            File.AppendAllText("/etc/hosts", "\n::1 v6only.test\n");
+            try
+            {
+                using (UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.IPv6Loopback, 4010)))
+                {
+                    listener.Client.ReceiveTimeout = 5000;
+                    Assert.True(HeartBeat.Send("v6only.test", "beat"));
+                    IPEndPoint from = null;
+                    Assert.Equal("beat", Encoding.ASCII.GetString(listener.Receive(ref from)));
+                }
+            }
+            finally
+            {
+                File.WriteAllText("/etc/hosts", hosts);
+            }
         }
     }
 }

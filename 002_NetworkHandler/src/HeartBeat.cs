@@ -14,7 +14,8 @@ namespace NetworkHandler
             byte[] buffer = new byte[256];
             try
             {
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                // Dual-mode where the OS has IPv6, so the first resolved address may be IPv4 or IPv6.
+                using Socket socket = new Socket(SocketType.Dgram, ProtocolType.Udp);
 
                 IPAddress ipAddress;
                 // Only the first resolved address is used, so a name that maps to several

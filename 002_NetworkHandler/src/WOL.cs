@@ -32,7 +32,7 @@ namespace NetworkHandler
                     MAC.CopyTo(WOLPacket, i * 6);
                 }
 
-                UdpClient UDPClient = new UdpClient();
+                using UdpClient UDPClient = new UdpClient();
                 try
                 {
                     // Sent on port 40000 to the WOLAddress setting, by default the limited broadcast address.

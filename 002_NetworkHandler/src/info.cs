@@ -18,9 +18,9 @@ namespace NetworkHandler
             {
                 byte[] macAddr = new byte[6];
                 int macAddrLen = macAddr.Length;
-                // The SendARP result code is ignored, so a failed lookup returns the all-zero
-                // array formatted as a MAC.
-                SendARP((int)ip.Address, 0, macAddr, ref macAddrLen);
+                // A failed lookup (non-zero result code) returns an empty string, as errors do.
+                if (SendARP((int)ip.Address, 0, macAddr, ref macAddrLen) != 0)
+                    return string.Empty;
                 // Formats as colon-separated uppercase hex pairs, e.g. "00:1A:2B:3C:4D:5E".
                 return BitConverter.ToString(macAddr, 0, 6).Replace("-", ":");
             }
@@ -46,7 +46,7 @@ namespace NetworkHandler
         {
             try
             {
-                Ping ping = new Ping();
+                using Ping ping = new Ping();
 
 
                 // A 100 ms timeout counts slow replies as unavailable.
