@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -14,14 +15,21 @@ namespace Tests
         [Fact]
         public void HeartBeat_Send_ReachesListener_OrFailsForUnknownHost()
         {
-            using (UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 4010)))
+            byte[] got = Receive(IPAddress.Loopback, 4010, () => HeartBeat.Send("localhost", "beat"));
+            Assert.Equal("beat", Encoding.ASCII.GetString(got));
+            Assert.False(HeartBeat.Send("nohost.invalid", "beat"));
+        }
+
+        // Listens on address:port, asserts that send() reports success and gives what arrived.
+        internal static byte[] Receive(IPAddress address, int port, Func<bool> send)
+        {
+            using (UdpClient listener = new UdpClient(new IPEndPoint(address, port)))
             {
                 listener.Client.ReceiveTimeout = 5000;
-                Assert.True(HeartBeat.Send("localhost", "beat"));
+                Assert.True(send());
                 IPEndPoint from = null;
-                Assert.Equal("beat", Encoding.ASCII.GetString(listener.Receive(ref from)));
+                return listener.Receive(ref from);
             }
-            Assert.False(HeartBeat.Send("nohost.invalid", "beat"));
         }
 
         [Fact]
@@ -90,17 +98,12 @@ namespace Tests
         public void SendMagicPacket_SendsToWOLAddress_RefusesBadMAC()
         {
             new Config().SetValue("WOLAddress", "127.0.0.1");
-            using (UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 40000)))
-            {
-                listener.Client.ReceiveTimeout = 5000;
-                Assert.True(WOL.sendMagicPacket("01:23:45:67:89:AB"));
-                byte[] mac = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB };
-                byte[] expected = new byte[102];
-                for (int i = 0; i < expected.Length; i++)
-                    expected[i] = i < 6 ? (byte)0xFF : mac[i % 6];
-                IPEndPoint from = null;
-                Assert.Equal(expected, listener.Receive(ref from));
-            }
+            byte[] got = NetworkTests.Receive(IPAddress.Loopback, 40000, () => WOL.sendMagicPacket("01:23:45:67:89:AB"));
+            byte[] mac = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB };
+            byte[] expected = new byte[102];
+            for (int i = 0; i < expected.Length; i++)
+                expected[i] = i < 6 ? (byte)0xFF : mac[i % 6];
+            Assert.Equal(expected, got);
             Assert.False(WOL.sendMagicPacket("aa:bb:cc:dd:ee:ff:00"));
             Assert.False(WOL.sendMagicPacket(""));
         }
@@ -116,13 +119,8 @@ namespace Tests
             File.AppendAllText("/etc/hosts", "\n::1 v6only.test\n");
             try
             {
-                using (UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.IPv6Loopback, 4010)))
-                {
-                    listener.Client.ReceiveTimeout = 5000;
-                    Assert.True(HeartBeat.Send("v6only.test", "beat"));
-                    IPEndPoint from = null;
-                    Assert.Equal("beat", Encoding.ASCII.GetString(listener.Receive(ref from)));
-                }
+                byte[] got = NetworkTests.Receive(IPAddress.IPv6Loopback, 4010, () => HeartBeat.Send("v6only.test", "beat"));
+                Assert.Equal("beat", Encoding.ASCII.GetString(got));
             }
             finally
             {
