@@ -26,7 +26,7 @@ namespace ConfigHandler
         public string GetValue(string name, string def)
         {
             if (_config.AppSettings.Settings[name] != null)
-                return _config.AppSettings.Settings[name].Value.ToString();
+                return _config.AppSettings.Settings[name].Value;
             else
                 return def;
         }

@@ -9,9 +9,7 @@ namespace NetworkHandler
     {
         public static bool Send(string hostName, string msg)
         {
-            // This buffer is replaced by the encoded message before use, so its size never limits
-            // what is sent.
-            byte[] buffer = new byte[256];
+            byte[] buffer;
             try
             {
                 // Dual-mode where the OS has IPv6, so the first resolved address may be IPv4 or IPv6.
